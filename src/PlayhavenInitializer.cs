@@ -1,0 +1,10 @@
+using UnityEngine;
+
+public class PlayhavenInitializer : MonoBehaviour
+{
+	public GameObject m_playhavenManager;
+	void Awake()
+	{
+		m_playhavenManager.SetActive(true);
+	}
+}
