@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class Tutorial : MonoBehaviour {
+
+	public enum CloseType
+	{
+		SwitchPressed
+	}
+
+	public CloseType m_closeType;
+}
