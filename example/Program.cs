@@ -248,14 +248,18 @@ public class Program
 		foreach (GameObject go in UnityEngine.Object.FindObjectsOfType<GameObject>())
 		{
 			string text = "  " + go.name;
-			if (go.GetComponent<UILabel>() != null)
-				text += " \"" + go.GetComponent<UILabel>().text.Replace("\n", "\\n") + "\"";
-			if (go.GetComponent<UIWidget>() != null)
-				text += " alpha " + go.GetComponent<UIWidget>().alpha;
-			if (go.GetComponent<UIProgressBar>() != null)
-				text += " value " + go.GetComponent<UIProgressBar>().value;
-			if (go.GetComponent<UIButton>() != null)
-				text += go.GetComponent<UIButton>().isEnabled ? " button" : " button disabled";
+			UILabel label = go.GetComponent<UILabel>();
+			UIWidget widget = go.GetComponent<UIWidget>();
+			UIProgressBar bar = go.GetComponent<UIProgressBar>();
+			UIButton button = go.GetComponent<UIButton>();
+			if (label != null)
+				text += " \"" + label.text.Replace("\n", "\\n") + "\"";
+			if (widget != null)
+				text += " alpha " + widget.alpha;
+			if (bar != null)
+				text += " value " + bar.value;
+			if (button != null)
+				text += button.isEnabled ? " button" : " button disabled";
 			Console.WriteLine(text);
 		}
 	}

@@ -34,11 +34,16 @@ public class ProfileData : MonoBehaviour {
 			m_worldCoins[world] = PlayerPrefs.GetInt("worldCoins" + world);
 			for (int level = 0; level < QUARORIO_LevelManager.levelsPerWorld; level++)
 			{
-				m_levelScore[world, level] = PlayerPrefs.GetInt("levelScore" + world + "_" + level);
-				m_levelUnblocked[world, level] = PlayerPrefs.GetInt("levelUnblocked" + world + "_" + level) == 1;
+				m_levelScore[world, level] = PlayerPrefs.GetInt(levelKey("levelScore", world, level));
+				m_levelUnblocked[world, level] = PlayerPrefs.GetInt(levelKey("levelUnblocked", world, level)) == 1;
 			}
 		}
 		m_levelUnblocked[0, 0] = true;
+	}
+
+	static string levelKey(string name, int world, int level)
+	{
+		return name + world + "_" + level;
 	}
 
 	public void resetProfile()
@@ -48,8 +53,8 @@ public class ProfileData : MonoBehaviour {
 			PlayerPrefs.SetInt("worldCoins" + world, 0);
 			for (int level = 0; level < QUARORIO_LevelManager.levelsPerWorld; level++)
 			{
-				PlayerPrefs.SetInt("levelScore" + world + "_" + level, 0);
-				PlayerPrefs.SetInt("levelUnblocked" + world + "_" + level, 0);
+				PlayerPrefs.SetInt(levelKey("levelScore", world, level), 0);
+				PlayerPrefs.SetInt(levelKey("levelUnblocked", world, level), 0);
 			}
 		}
 		loadProgress();
@@ -63,7 +68,7 @@ public class ProfileData : MonoBehaviour {
 	public void setLevelUnblocked(int world, int level)
 	{
 		m_levelUnblocked[world, level] = true;
-		PlayerPrefs.SetInt("levelUnblocked" + world + "_" + level, 1);
+		PlayerPrefs.SetInt(levelKey("levelUnblocked", world, level), 1);
 	}
 
 	public void setMuteMusic(bool mute)

@@ -62,7 +62,7 @@ namespace UnityEngine
 	public class GameObject : Object
 	{
 		internal List<Component> components = new List<Component>();
-		internal bool m_active = true, m_kept, m_destroyed;
+		internal bool m_active = true, m_kept;
 		public Transform transform;
 
 		public GameObject(string name)
@@ -76,7 +76,7 @@ namespace UnityEngine
 
 		public bool activeInHierarchy
 		{
-			get { return m_active && !m_destroyed && (transform.parent == null || transform.parent.gameObject.activeInHierarchy); }
+			get { return m_active && (transform.parent == null || transform.parent.gameObject.activeInHierarchy); }
 		}
 
 		public void SetActive(bool value)
@@ -228,7 +228,6 @@ namespace UnityEngine
 			}
 			foreach (GameObject child in objects.Where(o => o.transform.parent == go.transform).ToArray())
 				Destroy(child);
-			go.m_destroyed = true;
 			objects.Remove(go);
 			foreach (Component c in go.components.ToArray())
 				End(c);
