@@ -19,7 +19,7 @@ public class LevelSelectController : MonoBehaviour {
 	void Awake()
 	{
 		instance = this;
-		m_selectedWorld = PlayerPrefs.GetInt("selectedWorld");
+		m_selectedWorld = PlayerPrefs.GetInt("selectedWorld", 1);
 	}
 
 	// Use this for initialization

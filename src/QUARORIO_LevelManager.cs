@@ -19,8 +19,8 @@ public class QUARORIO_LevelManager : MonoBehaviour {
 	void Awake()
 	{
 		instance = this;
-		m_world = PlayerPrefs.GetInt("selectedWorld");
-		m_level = PlayerPrefs.GetInt("selectedLevel");
+		m_world = PlayerPrefs.GetInt("selectedWorld", 1);
+		m_level = PlayerPrefs.GetInt("selectedLevel", 1);
 	}
 
 	public bool hasSwitchBlocks()

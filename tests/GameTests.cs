@@ -83,15 +83,17 @@ public class GameTests
 	{
 		PlayerPrefs.SetInt("worldCoins1", 30);
 		PlayerPrefs.SetInt("levelUnblocked1_0", 1);
-		Start("pref selectedWorld 2", "scene levelSelection", "wait 0.1");
+		Start("scene levelSelection", "wait 0.1");
+		Assert.Equal("0 / 75", Label("WorldCoins"));
+		Run("tap 80 80", "wait 0.5");
+		Assert.Equal("Intro", Application.loadedLevelName);
+		Run("pref selectedWorld 2", "scene levelSelection", "wait 0.1");
 		Assert.Equal("30 / 75", Label("WorldCoins"));
 		Run("tap 160 80", "wait 0.5");
 		Assert.Equal("levelSelection", Application.loadedLevelName);
 		Run("tap 80 80", "wait 0.5");
 		Assert.Equal("TestLevel", Application.loadedLevelName);
 		Assert.Equal(1, PlayerPrefs.GetInt("selectedLevel"));
-		Run("pref selectedWorld 1", "scene levelSelection", "wait 0.1", "tap 80 80", "wait 0.5");
-		Assert.Equal("Intro", Application.loadedLevelName);
 		Run("scene levelSelection", "wait 0.1", "key Escape", "wait 0.5");
 		Assert.Equal("worldSelection", Application.loadedLevelName);
 	}
@@ -201,10 +203,10 @@ public class GameTests
 	[Fact]
 	public void MainMenuActivatesPlayHavenAndTheLevelLoadsItsGuiWithTheSphereBar()
 	{
-		Start("pref selectedWorld 1", "pref selectedLevel 1");
+		Start();
 		Assert.NotNull(Find("PlayHavenManager"));
 		Run("scene TestLevel", "wait 0.1");
-		Assert.NotNull(Find("HUD"));
+		Assert.Equal("Level\n1 - 1", Label("LevelLabel"));
 		Assert.NotNull(Find("RedSphere1"));
 		Run("send SphereBar Activate 2");
 		Assert.Null(Find("RedSphere1"));
