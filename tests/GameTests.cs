@@ -206,6 +206,7 @@ public class GameTests
 		Start();
 		Assert.NotNull(Find("PlayHavenManager"));
 		Run("scene TestLevel", "wait 0.1");
+		Assert.NotNull(Find("HUD"));
 		Assert.Equal("Level\n1 - 1", Label("LevelLabel"));
 		Assert.NotNull(Find("RedSphere1"));
 		Run("send SphereBar Activate 2");
