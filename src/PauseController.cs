@@ -87,8 +87,8 @@ public class PauseController : MonoBehaviour {
 		clickblocked = true;
 		
 		var Params = new System.Collections.Generic.Dictionary<string, string>();
-		int level = ((QUARORIO_LevelManager.instance.m_world - 1) * 25) + QUARORIO_LevelManager.instance.m_level; 
-		Params.Add("Level", string.Empty + level);
+		int level = (QUARORIO_LevelManager.instance.m_world - 1) * QUARORIO_LevelManager.levelsPerWorld + QUARORIO_LevelManager.instance.m_level; 
+		Params.Add("Level", level.ToString());
 		
 		FlurryAndroid.logEvent("Skip Level", Params);
 		
